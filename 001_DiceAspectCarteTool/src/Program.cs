@@ -1,0 +1,16 @@
+namespace Dice.AspectCarte.Tool
+{
+    internal static class ApplicationConfiguration
+    {
+        /// <summary>
+        /// Initialize.
+        /// </summary>
+        public static void Initialize()
+        {
+            Application.EnableVisualStyles();
+            // Must run before any window is created, or Windows Forms throws.
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.SetHighDpiMode(HighDpiMode.SystemAware);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace VellaRio.Mifare
+{
+    /// <summary>
+    /// Selects which of a sector's two keys is used to authenticate.
+    /// </summary>
+    public enum MifareKey
+    {
+        KeyA,
+        KeyB
+    }
+}
