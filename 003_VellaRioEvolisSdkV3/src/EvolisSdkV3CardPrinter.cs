@@ -409,7 +409,7 @@ public class EvolisSdkV3CardPrinter : CardManufacture
             }
             else
             {
-                if (state.GetMajorState() != Evolis.State.MajorState.Ready)
+                if (state.GetMajorState() != Evolis.State.MajorState.READY)
                 {
                     LastError = state.GetFrenchStatus();
                     _log.Error(LastError);

@@ -40,6 +40,8 @@ public sealed class CardSession : IDisposable
     public void Dispose()
     {
         Card.Stop();
+        // Waits until pcscd has seen the card go, so that the next test finds the reader empty.
+        Reader.Open();
         Wait(Reader, present: false);
         Reader.Close();
     }
