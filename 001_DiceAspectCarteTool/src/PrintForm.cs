@@ -10,7 +10,7 @@ namespace Dice.AspectCarte.Tool
         /// <summary>
         /// Instance de l'aspect carte.
         /// </summary>
-        private readonly AspectCarte aspectCarte;
+        private readonly VellaRio.AspectCarte aspectCarte;
 
         private System.ComponentModel.IContainer components = null;
         private Label labelQte;
@@ -26,7 +26,7 @@ namespace Dice.AspectCarte.Tool
         /// <summary>
         /// Initialise une nouvelle instance de la boite de dialogue modale d'impression.
         /// </summary>
-        public PrintForm(AspectCarte? aspectCarte)
+        public PrintForm(VellaRio.AspectCarte? aspectCarte)
         {
             InitializeComponent();
 

@@ -1,0 +1,114 @@
+using System.Collections.Specialized;
+using System.Diagnostics;
+using System.Drawing;
+using System.Windows.Forms;
+using Dice.AspectCarte.Tool;
+
+namespace VellaRio.Tests;
+
+public class ProgramTests : IDisposable
+{
+    private readonly string _folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+    private readonly AspectCarteForm _form = new();
+
+    public ProgramTests()
+    {
+        // Showing the form runs its Load handler: the update check fails silently, then a new document.
+        _form.Show();
+        Ui.Until(() => _form.Text.EndsWith(" - Nouveau"));
+    }
+
+    public void Dispose()
+    {
+        typeof(AspectCarteForm).GetField("_durty", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!.SetValue(_form, false);
+        _form.Close();
+        Directory.Delete(_folder, true);
+    }
+
+    private string Path_(string name) => Path.Combine(_folder, name);
+
+    private VellaRio.AspectCarte Aspect => Ui.Get<VellaRio.AspectCarte>(_form, "_aspectCarte");
+
+    private TreeView Tree => Ui.Get<TreeView>(_form, "treeView");
+
+    private Image Preview => Ui.Get<PictureBox>(_form, "pictureBox").Image;
+
+    [Fact]
+    public void ProgramStartsWithAFileOrWithout()
+    {
+        // The program as built in its own folder, beside its configuration file.
+        var output = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'));
+        var exe = Path.Combine(output.Parent!.Parent!.Parent!.Parent!.Parent!.FullName, "001_DiceAspectCarteTool", "bin", output.Parent.Name, output.Name, "Dice.AspectCarte.Tool.exe");
+        AspectCarteTests.Sample().Save(Path_("carte.xml"));
+        foreach (var arguments in new[] { "", $"\"{Path_("carte.xml")}\"", $"\"{Path_("absent.xml")}\"" })
+        {
+            using var process = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {arguments}") { UseShellExecute = false });
+            Assert.False(process!.WaitForExit(4000));
+            process.Kill();
+        }
+    }
+
+    [Fact]
+    public void DocumentsAreOpenedSavedAndClosed()
+    {
+        var carte = Path_("carte.xml");
+        AspectCarteTests.Sample().Save(carte);
+
+        Ui.Answering(() => Ui.Call(_form, "openToolStripMenuItem_Click"), Ui.File(carte));
+        Assert.EndsWith(" - carte.xml", _form.Text);
+        Assert.Equal(["Recto", "Verso"], Tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+        Assert.Equal("Nom (Label)", Tree.Nodes[0].Nodes[0].Text);
+        Assert.Equal(6, Aspect.Recto!.ElementsCarte.Count);
+
+        // A missing file: the message, then a new document.
+        Ui.Answering(() => Ui.Call(_form, "OpenDocument", Path_("absent.xml")), Ui.Result(DialogResult.OK));
+        Assert.EndsWith(" - Nouveau", _form.Text);
+
+        // Drag and drop of one file opens it.
+        var data = new DataObject();
+        data.SetFileDropList(new StringCollection { carte });
+        var drop = new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.None);
+        Ui.Call(_form, "AspectCarteForm_DragEnter", _form, drop);
+        Assert.Equal(DragDropEffects.Move, drop.Effect);
+        Ui.Call(_form, "AspectCarteForm_DragDrop", _form, drop);
+        Assert.EndsWith(" - carte.xml", _form.Text);
+
+        // Save: written, with the timed confirmation.
+        Tree.SelectedNode = Tree.Nodes[0];
+        Ui.Call(_form, "newRectangleButton_Click");
+        Ui.Call(_form, "saveToolStripMenuItem_Click");
+        var saved = new VellaRio.AspectCarte();
+        saved.Load(carte);
+        Assert.Equal(7, saved.Recto!.ElementsCarte.Count);
+        Assert.Contains(Application.OpenForms.Cast<Form>(), f => f is FormMessageBoxTempo);
+        Ui.Until(() => !Application.OpenForms.Cast<Form>().Any(f => f is FormMessageBoxTempo), 4000);
+
+        // Save as.
+        Ui.Answering(() => Ui.Call(_form, "saveAsToolStripMenuItem_Click"), Ui.File(Path_("copie.xml")));
+        Assert.EndsWith(" - copie.xml", _form.Text);
+        Assert.True(File.Exists(Path_("copie.xml")));
+
+        // Closing with changes: Annuler stays, Oui saves and closes.
+        Ui.Call(_form, "newRectangleButton_Click");
+        Ui.Answering(() => Ui.Call(_form, "exitToolStripMenuItem_Click"), Ui.Result(DialogResult.Cancel));
+        Assert.True(_form.Visible);
+        Ui.Answering(() => Ui.Call(_form, "exitToolStripMenuItem_Click"), Ui.Result(DialogResult.Yes));
+        Assert.False(_form.Visible);
+        saved.Load(Path_("copie.xml"));
+        Assert.Equal(8, saved.Recto!.ElementsCarte.Count);
+    }
+
+    [Fact]
+    public void NewDiscardsAndNonCloses()
+    {
+        Tree.SelectedNode = Tree.Nodes[0];
+        Ui.Call(_form, "newLabelButton_Click");
+        Assert.Single(Aspect.Recto!.ElementsCarte);
+        Ui.Call(_form, "newToolStripMenuItem_Click");
+        Assert.Empty(Aspect.Recto!.ElementsCarte);
+        Tree.SelectedNode = Tree.Nodes[0];
+        Ui.Call(_form, "newLabelButton_Click");
+        Ui.Answering(() => Ui.Call(_form, "exitToolStripMenuItem_Click"), Ui.Result(DialogResult.No));
+        Assert.False(_form.Visible);
+    }
+}
