@@ -19,6 +19,6 @@ fi
 export MONO_IOMAP=all
 dotnet build DiceAspectCarte.sln && dotnet test DiceAspectCarte.sln --no-build
 rc=$?
-[ -n "$xvfb_pid" ] && kill "$xvfb_pid"
+[ -n "$xvfb_pid" ] && kill "$xvfb_pid" 2> /dev/null
 [ "$started_pcscd" = 1 ] && pkill -x pcscd
 exit $rc

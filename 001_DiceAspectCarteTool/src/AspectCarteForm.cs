@@ -465,15 +465,15 @@ namespace Dice.AspectCarte.Tool
                                 // Keys are stored as one comma-separated string and shown one per
                                 // line. contentArgKeysTextBox_Validated joins them back with
                                 // commas. Example: "nom,prenom" shows as two lines. A comma typed
-                                // inside a line comes back as two entries. Null clears the box for
-                                // an empty value.
-                                contentArgKeysTextBox.Lines = String.IsNullOrEmpty(labelElementCarte.ContentArgKeys) ? null : labelElementCarte.ContentArgKeys.Split(',');
+                                // inside a line comes back as two entries. No line clears the box for
+                                // an empty value (Mono refuses null Lines).
+                                contentArgKeysTextBox.Lines = String.IsNullOrEmpty(labelElementCarte.ContentArgKeys) ? new String[0] : labelElementCarte.ContentArgKeys.Split(',');
 
                                 contentArgSamplesLabel.Visible = true;
                                 contentArgSamplesTextBox.Visible = true;
                                 // Samples follow the same comma and line rule as the keys, one
                                 // sample per line.
-                                contentArgSamplesTextBox.Lines = String.IsNullOrEmpty(labelElementCarte.ContentArgSamples) ? null : labelElementCarte.ContentArgSamples.Split(',');
+                                contentArgSamplesTextBox.Lines = String.IsNullOrEmpty(labelElementCarte.ContentArgSamples) ? new String[0] : labelElementCarte.ContentArgSamples.Split(',');
 
                                 contentArgKeyLabel.Visible = false;
                                 contentArgKeyTextBox.Visible = false;
@@ -586,11 +586,11 @@ namespace Dice.AspectCarte.Tool
 
                                 contentArgKeysLabel.Visible = true;
                                 contentArgKeysTextBox.Visible = true;
-                                contentArgKeysTextBox.Lines = String.IsNullOrEmpty(barcodeElementCarte.ContentArgKeys) ? null : barcodeElementCarte.ContentArgKeys.Split(',');
+                                contentArgKeysTextBox.Lines = String.IsNullOrEmpty(barcodeElementCarte.ContentArgKeys) ? new String[0] : barcodeElementCarte.ContentArgKeys.Split(',');
 
                                 contentArgSamplesLabel.Visible = true;
                                 contentArgSamplesTextBox.Visible = true;
-                                contentArgSamplesTextBox.Lines = String.IsNullOrEmpty(barcodeElementCarte.ContentArgSamples) ? null : barcodeElementCarte.ContentArgSamples.Split(',');
+                                contentArgSamplesTextBox.Lines = String.IsNullOrEmpty(barcodeElementCarte.ContentArgSamples) ? new String[0] : barcodeElementCarte.ContentArgSamples.Split(',');
 
                                 contentArgKeyLabel.Visible = false;
                                 contentArgKeyTextBox.Visible = false;
@@ -643,11 +643,11 @@ namespace Dice.AspectCarte.Tool
 
                                 contentArgKeysLabel.Visible = true;
                                 contentArgKeysTextBox.Visible = true;
-                                contentArgKeysTextBox.Lines = String.IsNullOrEmpty(qrcodeElementCarte.ContentArgKeys) ? null : qrcodeElementCarte.ContentArgKeys.Split(',');
+                                contentArgKeysTextBox.Lines = String.IsNullOrEmpty(qrcodeElementCarte.ContentArgKeys) ? new String[0] : qrcodeElementCarte.ContentArgKeys.Split(',');
 
                                 contentArgSamplesLabel.Visible = true;
                                 contentArgSamplesTextBox.Visible = true;
-                                contentArgSamplesTextBox.Lines = String.IsNullOrEmpty(qrcodeElementCarte.ContentArgSamples) ? null : qrcodeElementCarte.ContentArgSamples.Split(',');
+                                contentArgSamplesTextBox.Lines = String.IsNullOrEmpty(qrcodeElementCarte.ContentArgSamples) ? new String[0] : qrcodeElementCarte.ContentArgSamples.Split(',');
 
                                 contentArgKeyLabel.Visible = false;
                                 contentArgKeyTextBox.Visible = false;

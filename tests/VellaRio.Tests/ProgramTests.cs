@@ -6,32 +6,9 @@ using Dice.AspectCarte.Tool;
 
 namespace VellaRio.Tests;
 
-public class ProgramTests : IDisposable
+public class ProgramTests : EditorTest
 {
-    private readonly string _folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-    private readonly AspectCarteForm _form = new();
-
-    public ProgramTests()
-    {
-        // Showing the form runs its Load handler: the update check fails silently, then a new document.
-        _form.Show();
-        Ui.Until(() => _form.Text.EndsWith(" - Nouveau"));
-    }
-
-    public void Dispose()
-    {
-        typeof(AspectCarteForm).GetField("_durty", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!.SetValue(_form, false);
-        _form.Close();
-        Directory.Delete(_folder, true);
-    }
-
     private string Path_(string name) => Path.Combine(_folder, name);
-
-    private VellaRio.AspectCarte Aspect => Ui.Get<VellaRio.AspectCarte>(_form, "_aspectCarte");
-
-    private TreeView Tree => Ui.Get<TreeView>(_form, "treeView");
-
-    private Image Preview => Ui.Get<PictureBox>(_form, "pictureBox").Image;
 
     [Fact]
     public void ProgramStartsWithAFileOrWithout()

@@ -22,16 +22,22 @@ public static class Ui
     /// </summary>
     public static void Answering(Action action, params Func<Form, bool>[] answers)
     {
-        var pending = new Queue<Func<Form, bool>>(answers);
+        var pending = new List<Func<Form, bool>>(answers);
         var answered = new HashSet<Form>();
         using var timer = new System.Windows.Forms.Timer { Interval = 100 };
         timer.Tick += (sender, e) =>
         {
             var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-            if (form != null && pending.Count > 0 && !answered.Contains(form) && pending.Peek()(form))
+            if (form == null || pending.Count == 0 || answered.Contains(form))
+                return;
+            // Taken before it runs: an answer may open a dialog that the next answer is for.
+            var answer = pending[0];
+            pending.RemoveAt(0);
+            answered.Add(form);
+            if (!answer(form))
             {
-                pending.Dequeue();
-                answered.Add(form);
+                pending.Insert(0, answer);
+                answered.Remove(form);
             }
         };
         timer.Start();
@@ -45,6 +51,20 @@ public static class Ui
         form.DialogResult = result;
         return true;
     };
+
+    /// <summary>
+    /// Acts on a dialog of that type, then closes it with the result.
+    /// </summary>
+    public static Func<Form, bool> On<T>(Action<T> action, DialogResult result) where T : Form => form =>
+    {
+        if (form is not T dialog)
+            return false;
+        action(dialog);
+        form.DialogResult = result;
+        return true;
+    };
+
+    public static T Control<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
     /// <summary>
     /// Types the path in a file dialog and presses its Open or Save button.
