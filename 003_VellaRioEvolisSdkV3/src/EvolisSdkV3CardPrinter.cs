@@ -241,7 +241,7 @@ public class EvolisSdkV3CardPrinter : CardManufacture
             {
                 if (rc && !printSession!.SetBlack(Evolis.CardFace.Verso, Bmp2ByteArray(ExtractBlackPixel(verso))))
                 {
-                    LastError = "Erreur de chargement du résine recto";
+                    LastError = "Erreur de chargement du résine verso";
                     _log.Error(LastError);
                     rc = false;
                 }
@@ -250,7 +250,7 @@ public class EvolisSdkV3CardPrinter : CardManufacture
             {
                 if (!printSession!.SetImage(Evolis.CardFace.Verso, Bmp2ByteArray(ConvertTo24bpp(verso))))
                 {
-                    LastError = "Erreur de chargement de l'image recto";
+                    LastError = "Erreur de chargement de l'image verso";
                     _log.Error(LastError);
                     rc = false;
                 }
@@ -268,7 +268,7 @@ public class EvolisSdkV3CardPrinter : CardManufacture
                 }
                 if (rc && !printSession!.SetOverlay(Evolis.CardFace.Verso, Bmp2ByteArray(ExtractBlackPixel(black))))
                 {
-                    LastError = "Erreur de chargement de l'image recto";
+                    LastError = "Erreur de chargement de l'image verso";
                     _log.Error(LastError);
                     rc = false;
                 }
