@@ -90,6 +90,10 @@ public class PcScCardReaderTests
         // Outside the sector last authenticated the card refuses.
         Assert.Null(card.ReadBlock(2, 0));
         Assert.False(card.UpdateBlock(2, 0, data));
+        // Powered again, the card has forgotten the authentication.
+        Assert.True(card.Reset());
+        Assert.Null(card.ReadBlock(1, 2));
+        Assert.True(card.Authenticate(1, 2, MifareKey.KeyA));
 
         Assert.True(card.UpdateTrailler(1, TransportKeys.TransportTrailler));
         Assert.Equal(TransportKeys.TransportTrailler.Image, session.Card.Blocks[7]);
