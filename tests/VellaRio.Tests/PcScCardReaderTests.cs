@@ -65,6 +65,17 @@ public class PcScCardReaderTests
     }
 
     [Fact]
+    public void CardInUseByAnotherReaderIsSeen()
+    {
+        using var session = new CardSession();
+        var other = new PcScCardReader(CardSession.ReaderName, [new MifarePcScCardProvider()]);
+        other.Open();
+        CardSession.Wait(other, present: true);
+        Assert.IsType<MifareCard>(other.Card);
+        other.Close();
+    }
+
+    [Fact]
     public void ValidatorThatRefusesLeavesValidCardPresentFalse()
     {
         using var session = new CardSession(validator: new Refuse());

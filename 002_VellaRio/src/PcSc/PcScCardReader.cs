@@ -116,7 +116,7 @@ public class PcScCardReader : ICardReader
       nint num2 = (nint) ((long) this._readerState.EventStateValue & (long) ushort.MaxValue);
       // No change, or a change in the in-use flag alone, is ignored so another process opening the
       // card does not trigger re-detection.
-      if ((long) num1 == (long) num2 || (long) ((ulong) num1 & 256UL) != ((long) num2 & 256L))
+      if ((long) num1 == (long) num2 || ((long) num1 ^ (long) num2) == 256L)
       {
         this.ATR = this.Card == null ? (byte[]) null : this._readerState.Atr;
         return false;
