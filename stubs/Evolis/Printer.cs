@@ -86,8 +86,6 @@ public class Connection(string name, OpenMode mode)
 {
     private VirtualPrinter? Printer => Evolis.Printer.Info.name == name ? Evolis.Printer : null;
 
-    public OpenMode Mode { get; } = mode;
-
     private bool Do(string call) => Printer?.Do(call) ?? false;
 
     public bool GetInfo(out PrinterInfo info)
@@ -130,7 +128,13 @@ public class Connection(string name, OpenMode mode)
         return "OK";
     }
 
-    internal ReturnCode Print(Dictionary<(CardFace, string), byte[]> layers) => Printer?.Print(layers) ?? ReturnCode.ReturnCodePrinterOffline;
+    internal ReturnCode Print(Dictionary<(CardFace, string), byte[]> layers, bool autoEject)
+    {
+        var code = Printer?.Print(layers) ?? ReturnCode.ReturnCodePrinterOffline;
+        if (code == ReturnCode.ReturnCodeSuccess && autoEject)
+            EjectCard();
+        return code;
+    }
 
     internal bool Has(string call) => Do(call);
 }
@@ -142,12 +146,12 @@ public class PrintSession(ref Connection connection, RibbonType ribbon)
 {
     private readonly Connection _connection = connection;
     private readonly Dictionary<(CardFace, string), byte[]> _layers = [];
+    private bool _autoEject = true;
 
-    public RibbonType Ribbon { get; } = ribbon;
-
-    public bool AutoEject { get; private set; } = true;
-
-    public void SetAutoEject(bool autoEject) => AutoEject = autoEject;
+    /// <summary>
+    /// The card is ejected after Print, or left in the printer.
+    /// </summary>
+    public void SetAutoEject(bool autoEject) => _autoEject = autoEject;
 
     public bool SetImage(CardFace face, byte[] bmp) => Set(face, "Image", bmp);
 
@@ -163,5 +167,5 @@ public class PrintSession(ref Connection connection, RibbonType ribbon)
         return true;
     }
 
-    public ReturnCode Print() => _connection.Print(new(_layers));
+    public ReturnCode Print() => _connection.Print(new(_layers), _autoEject);
 }

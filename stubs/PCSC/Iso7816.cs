@@ -14,11 +14,12 @@ public enum InstructionCode : byte
 {
 }
 
+/// <summary>
+/// A short command APDU; the protocol is the connection's, so the one given here is not kept.
+/// </summary>
 public class CommandApdu(IsoCase isoCase, SCardProtocol protocol)
 {
     public IsoCase Case { get; } = isoCase;
-
-    public SCardProtocol Protocol { get; } = protocol;
 
     public byte CLA { get; set; }
 
@@ -94,12 +95,9 @@ public class IsoReader : IDisposable
         _context = context;
         _shareMode = shareMode;
         _releaseContextOnDispose = releaseContextOnDispose;
-        ReaderName = readerName;
         Native.Check(Native.SCardConnect(context.Handle, readerName, (nint)shareMode, (nint)protocol, out _card, out var active), "SCardConnect");
         ActiveProtocol = (SCardProtocol)(int)active;
     }
-
-    public string ReaderName { get; }
 
     public SCardProtocol ActiveProtocol { get; private set; }
 

@@ -88,39 +88,4 @@ public class PrintingTests : IDisposable
         using var recto = new Bitmap(new MemoryStream(_printer.LastCard[(CardFace.Recto, "Image")]));
         Assert.Equal(Color.FromArgb(200, 230, 255).ToArgb(), recto.GetPixel(300, 300).ToArgb());
     }
-
-    [Fact]
-    public void MenusOpenPrintOptionsAndAbout()
-    {
-        using var form = new AspectCarteForm();
-        form.Show();
-        Ui.Until(() => form.Text.EndsWith(" - Nouveau"));
-
-        PrintForm? printForm = null;
-        Ui.Answering(() => Ui.Call(form, "printToolStripMenuItem_Click"), Ui.On<PrintForm>(f => printForm = f, DialogResult.Cancel));
-        Assert.NotNull(printForm);
-
-        // Options: OK stores the printer chosen, Annuler leaves the setting.
-        Settings.Default.Imprimante = "";
-        Ui.Answering(() => Ui.Call(form, "optionsToolStripMenuItem_Click"), Ui.On<OptionsForm>(f =>
-        {
-            var printers = Ui.Control<ComboBox>(f, "comboBoxImprimante");
-            Assert.Equal([_printer.Info.name], printers.Items.Cast<string>());
-            printers.SelectedIndex = 0;
-            Ui.Control<Button>(f, "okButton").PerformClick();
-        }, DialogResult.OK));
-        Assert.Equal(_printer.Info.name, Settings.Default.Imprimante);
-        Settings.Default.Reload();
-        Assert.Equal(_printer.Info.name, Settings.Default.Imprimante);
-        Ui.Answering(() => Ui.Call(form, "optionsToolStripMenuItem_Click"), Ui.On<OptionsForm>(f =>
-        {
-            Assert.Equal(_printer.Info.name, Ui.Control<ComboBox>(f, "comboBoxImprimante").SelectedItem);
-            Ui.Control<ComboBox>(f, "comboBoxImprimante").SelectedIndex = -1;
-        }, DialogResult.Cancel));
-        Assert.Equal(_printer.Info.name, Settings.Default.Imprimante);
-
-        string[]? about = null;
-        Ui.Answering(() => Ui.Call(form, "aboutToolStripMenuItem_Click"), Ui.On<AboutBox>(f => about = [f.Text, .. f.Controls.OfType<Label>().Select(l => l.Text)], DialogResult.OK));
-        Assert.Equal(["À propos de Outil de conception des aspects carte", "Dice Aspect Carte", "Version 1.0.0.0", "Copyright © Dice"], about);
-    }
 }

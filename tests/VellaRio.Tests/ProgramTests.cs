@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using Dice.AspectCarte.Tool;
+using Dice.AspectCarte.Tool.Properties;
 
 namespace VellaRio.Tests;
 
@@ -87,5 +88,37 @@ public class ProgramTests : EditorTest
         Ui.Call(_form, "newLabelButton_Click");
         Ui.Answering(() => Ui.Call(_form, "exitToolStripMenuItem_Click"), Ui.Result(DialogResult.No));
         Assert.False(_form.Visible);
+    }
+
+    [Fact]
+    public void MenusOpenPrintOptionsAndAbout()
+    {
+        var printer = Evolis.Evolis.Printer = new Evolis.VirtualPrinter();
+        PrintForm? printForm = null;
+        Ui.Answering(() => Ui.Call(_form, "printToolStripMenuItem_Click"), Ui.On<PrintForm>(f => printForm = f, DialogResult.Cancel));
+        Assert.NotNull(printForm);
+
+        // Options: OK stores the printer chosen, Annuler leaves the setting.
+        Settings.Default.Imprimante = "";
+        Ui.Answering(() => Ui.Call(_form, "optionsToolStripMenuItem_Click"), Ui.On<OptionsForm>(f =>
+        {
+            var printers = Ui.Control<ComboBox>(f, "comboBoxImprimante");
+            Assert.Equal([printer.Info.name], printers.Items.Cast<string>());
+            printers.SelectedIndex = 0;
+            Ui.Control<Button>(f, "okButton").PerformClick();
+        }, DialogResult.OK));
+        Assert.Equal(printer.Info.name, Settings.Default.Imprimante);
+        Settings.Default.Reload();
+        Assert.Equal(printer.Info.name, Settings.Default.Imprimante);
+        Ui.Answering(() => Ui.Call(_form, "optionsToolStripMenuItem_Click"), Ui.On<OptionsForm>(f =>
+        {
+            Assert.Equal(printer.Info.name, Ui.Control<ComboBox>(f, "comboBoxImprimante").SelectedItem);
+            Ui.Control<ComboBox>(f, "comboBoxImprimante").SelectedIndex = -1;
+        }, DialogResult.Cancel));
+        Assert.Equal(printer.Info.name, Settings.Default.Imprimante);
+
+        string[]? about = null;
+        Ui.Answering(() => Ui.Call(_form, "aboutToolStripMenuItem_Click"), Ui.On<AboutBox>(f => about = [f.Text, .. f.Controls.OfType<Label>().Select(l => l.Text)], DialogResult.OK));
+        Assert.Equal(["À propos de Outil de conception des aspects carte", "Dice Aspect Carte", "Version 1.0.0.0", "Copyright © Dice"], about);
     }
 }
