@@ -26,6 +26,18 @@ public class PrintingTests : IDisposable
 
     private static string Message(Form dialog) => Ui.Control<Label>(dialog, "labelMessage").Text;
 
+    /// <summary>
+    /// Takes the reason the card dialog shows, once it shows one, and cancels it.
+    /// </summary>
+    private static Func<Form, bool> Reason(Action<string> take) => form =>
+    {
+        if (form is not CardManufactureDialog || Message(form) == "Impression de la carte en cours...")
+            return false;
+        take(Message(form));
+        form.DialogResult = DialogResult.Cancel;
+        return true;
+    };
+
     [Fact]
     public void PrintFormPrintsOneCardACopyADataRow()
     {
@@ -57,7 +69,7 @@ public class PrintingTests : IDisposable
         Ui.Get<NumericUpDown>(printForm, "numericUpDownPrintQte").Value = 3;
         _printer.Ribbon.type = RibbonType.Ymcko;
         string? message = null;
-        Ui.Answering(() => Ui.Call(printForm, "okButton_Click"), Ui.On<CardManufactureDialog>(d => message = Message(d), DialogResult.Cancel));
+        Ui.Answering(() => Ui.Call(printForm, "okButton_Click"), Reason(m => message = m));
         Assert.Equal("Type de ruban non supporté : Ymcko", message);
         Assert.Equal(2, _printer.Printed);
     }
@@ -71,13 +83,13 @@ public class PrintingTests : IDisposable
             Settings.Default.Imprimante = printer;
             string? message = null;
             DialogResult result = DialogResult.None;
-            Ui.Answering(() => result = new CardManufactureDialog(aspect).ShowDialog(), Ui.On<CardManufactureDialog>(d => message = Message(d), DialogResult.Cancel));
+            Ui.Answering(() => result = new CardManufactureDialog(aspect).ShowDialog(), Reason(m => message = m));
             Assert.Equal((DialogResult.Cancel, expected), (result, message));
         }
         Settings.Default.Imprimante = _printer.Info.name;
         _printer.State = new State(State.MajorState.ERROR, State.MinorState.NO_CARD);
         string? error = null;
-        Ui.Answering(() => new CardManufactureDialog(aspect).ShowDialog(), Ui.On<CardManufactureDialog>(d => error = Message(d), DialogResult.Cancel));
+        Ui.Answering(() => new CardManufactureDialog(aspect).ShowDialog(), Reason(m => error = m));
         Assert.Equal("Erreur imprimante – Chargeur de cartes vide", error);
 
         _printer.State = new State(State.MajorState.READY, State.MinorState.SUPERVISED);
