@@ -737,7 +737,8 @@ namespace Dice.AspectCarte.Tool
 
         /// <summary>
         /// This button is shown only on the verso node, so the selected node is the verso being
-        /// removed.
+        /// removed. The recto is selected afterwards: the Windows tree selects another node after
+        /// a removal, Mono's leaves none, and every face handler reads the selected node.
         /// </summary>
         private void removeVersoButton_Click(object sender, EventArgs e)
         {
@@ -747,6 +748,7 @@ namespace Dice.AspectCarte.Tool
                 {
                     _aspectCarte.Verso = null;
                     treeView.SelectedNode.Remove();
+                    treeView.SelectedNode = treeView.Nodes[0];
                     _durty = true;
                 }
             }

@@ -38,7 +38,9 @@ public class EditorPanelTests : EditorTest
         Ui.Call(_form, "removeVersoButton_Click");
         Assert.Null(Aspect.Verso);
         Assert.Single(Tree.Nodes);
-        Tree.SelectedNode = Tree.Nodes[0];
+        // The recto is selected again, so a face button adds to it.
+        Ui.Call(_form, "newLabelButton_Click");
+        Assert.Equal("Nouveau texte", recto.ElementsCarte.Single().Name);
         Assert.True(Control<Button>("addVersoButton").Visible);
         Ui.Call(_form, "addVersoButton_Click");
         Assert.Equal("verso", Aspect.Verso!.Name);
@@ -56,7 +58,7 @@ public class EditorPanelTests : EditorTest
         Ui.Answering(() => Ui.Call(_form, "extraireFondButton_Click"), Ui.File(extracted));
         Assert.Equal(20, Image.FromFile(extracted).Width);
 
-        foreach (var button in new[] { "newLabelButton_Click", "newImageButton_Click", "newBarcodeButton_Click", "newQRcodeButton_Click", "newRectangleButton_Click" })
+        foreach (var button in new[] { "newImageButton_Click", "newBarcodeButton_Click", "newQRcodeButton_Click", "newRectangleButton_Click" })
             Ui.Call(_form, button);
         Assert.Equal(["Nouveau texte (Label)", "Nouvelle image (Image)", "Nouveau code barres (Barcode)", "Nouveau QRcode (QRcode)", "Nouveau rectangle (Rectangle)"], Tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
         Assert.Equal(5, recto.ElementsCarte.Count);
