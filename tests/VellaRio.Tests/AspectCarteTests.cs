@@ -136,6 +136,20 @@ public class AspectCarteTests
     }
 
     [Fact]
+    public void LabelHasTheSameSizeInMmAtEveryResolution()
+    {
+        var face = new ImageCarte("recto");
+        face.ElementsCarte.Add(new LabelElementCarte("Titulaire : Dupont Alice") { Left = 2, Top = 2, Width = 60 });
+        int InkedWidth(float dpi)
+        {
+            using var bitmap = face.Bitmap(dpi, dpi, face.SampleValues);
+            var inked = Enumerable.Range(0, bitmap.Width).Where(x => Enumerable.Range(0, bitmap.Height).Any(y => bitmap.GetPixel(x, y).R < 128)).ToList();
+            return inked.Last() - inked.First() + 1;
+        }
+        Assert.InRange(InkedWidth(300) / (double)InkedWidth(96), 300 / 96.0 * 0.9, 300 / 96.0 * 1.1);
+    }
+
+    [Fact]
     public void RowValuesReplaceTheSamples()
     {
         var recto = Sample().Recto!;

@@ -118,7 +118,9 @@ public class LabelElementCarte : ContentElementCarte
             Alignment = (StringAlignment)HorizontalAlignment,
             LineAlignment = (StringAlignment)VerticalAlignment
         };
-        var font = Font;
+        // En pixels pour dpiY : libgdiplus dessine les tailles en points à 96 dpi, quelle que soit
+        // la résolution de l'image.
+        var font = new Font(Font.FontFamily, Font.SizeInPoints * dpiY / 72, Font.Style, GraphicsUnit.Pixel);
         while (Adaptation && font.Size > 1 && !Fits(g.MeasureString(text, font, (int)box.Width, format), box))
             font = new Font(font.FontFamily, Math.Max(1, font.Size - 0.5f), font.Style, font.Unit);
         using var brush = new SolidBrush(Color);
