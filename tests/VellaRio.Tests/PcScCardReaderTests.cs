@@ -114,6 +114,17 @@ public class PcScCardReaderTests
     }
 
     [Fact]
+    public void KeyLoadedAgainUnderItsNumberIsUsed()
+    {
+        using var session = new CardSession();
+        var card = session.Mifare;
+        card.LoadKey(0, TransportKeys.AltKeyA);
+        Assert.True(card.Authenticate(1, 0, MifareKey.KeyA));
+        card.LoadKey(0, [1, 2, 3, 4, 5, 6]);
+        Assert.False(card.Authenticate(1, 0, MifareKey.KeyA));
+    }
+
+    [Fact]
     public void UltralightCardGivesItsSevenByteSerialNumber()
     {
         using var session = new CardSession(ultralight: true);

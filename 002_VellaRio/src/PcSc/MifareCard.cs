@@ -163,8 +163,11 @@ public class MifareCard : GenericCard, ICardSerialNumber, IMifareMADCard, IMifar
     /// <param name="value"></param>
     public void LoadKey(byte keyNumber, byte[] value)
     {
-        // Replacing a value does not reset _lastKeyNumber, so if this number was the last one
-        // loaded, Authenticate skips reloading it into the reader.
+        // A new value for the number last loaded must be loaded again by Authenticate.
+        if (_lastKeyNumber == keyNumber)
+        {
+            _lastKeyNumber = 0xFF;
+        }
         if (_keySets.ContainsKey(keyNumber))
         {
             _keySets[keyNumber] = value;
