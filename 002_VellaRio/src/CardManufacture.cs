@@ -99,9 +99,11 @@ public abstract class CardManufacture
         {
             if (!CardReader.IsOpen)
                 CardReader.Open();
+            // The reader is looked at once at least: the card it saw last may have gone.
             var end = DateTime.Now.AddMilliseconds(CardTimeout);
-            while (!CardReader.ValidCardPresent && DateTime.Now < end)
+            do
                 CardReader.WaitStatusChange(500);
+            while (!CardReader.ValidCardPresent && DateTime.Now < end);
             if (!CardReader.ValidCardPresent)
             {
                 LastError = "Aucune carte valide dans le lecteur";

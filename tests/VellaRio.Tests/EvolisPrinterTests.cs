@@ -166,7 +166,8 @@ public class EvolisPrinterTests
         {
             (Card, PrintedBefore, Position) = (card, test._printer.Printed, test._printer.CardPosition);
             recto = new Bitmap(20, 10);
-            return true;
+            // Uses the card: one that is no longer connected fails.
+            return ((GenericCard)card).Reset();
         }
     }
 
@@ -183,6 +184,10 @@ public class EvolisPrinterTests
         Assert.Equal(20, Layer(CardFace.Recto, "Image").Width);
         printer.Close();
         Assert.False(session.Reader.IsOpen);
+        // A second session on the same objects gets the card in the reader, not the one seen before.
+        Assert.True(printer.Open(), printer.LastError);
+        Assert.True(printer.ManufactureCard(Face(), null, new PersonalizeCardOptions(), factory), printer.LastError);
+        printer.Close();
     }
 
     [Theory]
