@@ -1,4 +1,4 @@
-// Stand-in for a card in a reader: plays a Mifare Classic 1K (or an Ultralight) in the vpcd
+// Stand-in for a card in a reader: plays a Mifare Classic 1K or 4K (or an Ultralight) in the vpcd
 // virtual reader of pcscd. It is a TCP client of vpcd; every message both ways is a 2-byte
 // big-endian length then the payload. It answers the reader commands that the VellaRio Mifare
 // classes send; access bits are not enforced.
@@ -9,6 +9,7 @@ namespace VirtualCard;
 public class VirtualMifareCard
 {
     private static readonly byte[] ClassicAtr = [0x3B, 0x8F, 0x80, 0x01, 0x80, 0x4F, 0x0C, 0xA0, 0x00, 0x00, 0x03, 0x06, 0x03, 0x00, 0x01, 0x00, 0x00, 0x00, 0x00, 0x6A];
+    private static readonly byte[] FourKAtr = [0x3B, 0x8F, 0x80, 0x01, 0x80, 0x4F, 0x0C, 0xA0, 0x00, 0x00, 0x03, 0x06, 0x03, 0x00, 0x02, 0x00, 0x00, 0x00, 0x00, 0x69];
     private static readonly byte[] UltralightAtr = [0x3B, 0x8F, 0x80, 0x01, 0x80, 0x4F, 0x0C, 0xA0, 0x00, 0x00, 0x03, 0x06, 0x03, 0x00, 0x03, 0x00, 0x00, 0x00, 0x00, 0x68];
 
     private readonly Dictionary<byte, byte[]> _keys = [];
@@ -19,12 +20,14 @@ public class VirtualMifareCard
     /// <summary>
     /// A factory card: blank data, block 0 holding the UID, every trailer with keys FF..FF.
     /// </summary>
-    public VirtualMifareCard(byte[] uid, bool ultralight = false)
+    public VirtualMifareCard(byte[] uid, bool ultralight = false, bool fourK = false)
     {
         Uid = uid;
         Ultralight = ultralight;
-        for (int block = 0; block < 64; block++)
-            Blocks[block] = block % 4 == 3
+        FourK = fourK;
+        Blocks = new byte[fourK ? 256 : 64][];
+        for (int block = 0; block < Blocks.Length; block++)
+            Blocks[block] = block == Trailer(Sector(block))
                 ? [0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0x07, 0x80, 0x69, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF]
                 : new byte[16];
         uid.CopyTo(Blocks[0], 0);
@@ -35,7 +38,16 @@ public class VirtualMifareCard
 
     public bool Ultralight { get; }
 
-    public byte[][] Blocks { get; } = new byte[64][];
+    public bool FourK { get; }
+
+    public byte[][] Blocks { get; }
+
+    /// <summary>
+    /// A 4K card has 32 sectors of 4 blocks, then 8 sectors of 16 blocks from block 128.
+    /// </summary>
+    private static int Sector(int block) => block < 128 ? block / 4 : 32 + (block - 128) / 16;
+
+    private static int Trailer(int sector) => sector < 32 ? sector * 4 + 3 : 128 + (sector - 32) * 16 + 15;
 
     public static byte[] RandomUid(int length)
     {
@@ -86,7 +98,7 @@ public class VirtualMifareCard
                     // 0 power off, 1 power on, 2 reset: no answer; 4: the ATR (vpcd also asks it
                     // to poll the card's presence, which leaves the authentication as it is).
                     if (payload[0] == 4)
-                        answer = Ultralight ? UltralightAtr : ClassicAtr;
+                        answer = Ultralight ? UltralightAtr : FourK ? FourKAtr : ClassicAtr;
                     else
                         _authenticatedSector = -1;
                 }
@@ -139,22 +151,22 @@ public class VirtualMifareCard
                 return [0x90, 0x00];
             case 0x86 when !Ultralight: // GENERAL AUTHENTICATE: 01 00 block keyType keyNumber
                 {
-                    if (data.Length != 5 || data[2] >= 64 || (data[3] != 0x60 && data[3] != 0x61))
+                    if (data.Length != 5 || data[2] >= Blocks.Length || (data[3] != 0x60 && data[3] != 0x61))
                         return [0x6A, 0x80];
                     _authenticatedSector = -1;
-                    var trailer = Blocks[data[2] / 4 * 4 + 3];
+                    var trailer = Blocks[Trailer(Sector(data[2]))];
                     var key = data[3] == 0x60 ? trailer.Take(6) : trailer.Skip(10);
                     if (!_keys.TryGetValue(data[4], out var loaded) || !key.SequenceEqual(loaded))
                         return [0x63, 0x00];
-                    _authenticatedSector = data[2] / 4;
+                    _authenticatedSector = Sector(data[2]);
                     return [0x90, 0x00];
                 }
             case 0xB0 when !Ultralight && p1 == 0: // READ BINARY of one block
-                if (p2 >= 64 || p2 / 4 != _authenticatedSector)
+                if (p2 >= Blocks.Length || Sector(p2) != _authenticatedSector)
                     return [0x69, 0x82];
                 return [.. Blocks[p2], 0x90, 0x00];
             case 0xD6 when !Ultralight && p1 == 0: // UPDATE BINARY of one block
-                if (p2 >= 64 || p2 / 4 != _authenticatedSector)
+                if (p2 >= Blocks.Length || Sector(p2) != _authenticatedSector)
                     return [0x69, 0x82];
                 if (data.Length != 16)
                     return [0x67, 0x00];

@@ -11,10 +11,10 @@ public sealed class CardSession : IDisposable
 {
     public const string ReaderName = "Virtual PCD 00 00";
 
-    public CardSession(bool ultralight = false, ICardValidator? validator = null)
+    public CardSession(bool ultralight = false, ICardValidator? validator = null, bool fourK = false)
     {
-        Card = new VirtualMifareCard(VirtualMifareCard.RandomUid(ultralight ? 7 : 4), ultralight);
-        Reader = new PcScCardReader(ReaderName, [new MifarePcScCardProvider(), new MifareUltraLightPcScCardProvider()]) { CardValidator = validator };
+        Card = new VirtualMifareCard(VirtualMifareCard.RandomUid(ultralight ? 7 : 4), ultralight, fourK);
+        Reader = new PcScCardReader(ReaderName, [fourK ? new FourKProvider() : new MifarePcScCardProvider(), new MifareUltraLightPcScCardProvider()]) { CardValidator = validator };
         Reader.Open();
         Card.Start();
         Wait(Reader, present: true);
@@ -35,6 +35,14 @@ public sealed class CardSession : IDisposable
         while (reader.CardPresent != present && DateTime.Now < end)
             reader.WaitStatusChange(500);
         Assert.Equal(present, reader.CardPresent);
+    }
+
+    /// <summary>
+    /// Only an ASK RDR4x7 reader makes a MifareCard of a 4K card; the virtual reader is taken for one.
+    /// </summary>
+    private sealed class FourKProvider : IPcScCardProvider
+    {
+        public bool CheckAtr(byte[] atr, string readerName, out GenericCard? card) => new MifarePcScCardProvider().CheckAtr(atr, "ASK RDR4x7", out card);
     }
 
     public void Dispose()

@@ -3,7 +3,8 @@ using VellaRio.Mifare;
 namespace VellaRio.Tests;
 
 /// <summary>
-/// An in-memory IMifareMADCard: a factory 1K card whose writes to some sectors fail.
+/// An in-memory IMifareMADCard: a factory card of 40 sectors (of 4 blocks here) whose writes to
+/// some sectors fail.
 /// </summary>
 public class MemoryMadCard : IMifareMADCard
 {
@@ -12,11 +13,11 @@ public class MemoryMadCard : IMifareMADCard
 
     public MemoryMadCard()
     {
-        for (int i = 0; i < 64; i++)
+        for (int i = 0; i < 160; i++)
             Blocks[i] = i % 4 == 3 ? [.. TransportKeys.AltKeyA, 0xFF, 0x07, 0x80, 0x69, .. TransportKeys.AltKeyB] : new byte[16];
     }
 
-    public byte[][] Blocks { get; } = new byte[64][];
+    public byte[][] Blocks { get; } = new byte[160][];
 
     public HashSet<byte> FailingSectors { get; } = [];
 

@@ -134,8 +134,33 @@ public class MifareRulesTests
     }
 
     [Fact]
+    public void VersionTwoKeepsSectorsAbove16InSector10()
+    {
+        byte[] madB = [0x11, 0x22, 0x33, 0x44, 0x55, 0x66];
+        var card = new MemoryMadCard { TransportKeyNumber = 1, AltTransportKeyNumber = 2, UpdateMadKeyNumber = 3 };
+        card.LoadKey(1, TransportKeys.KeyA);
+        card.LoadKey(2, TransportKeys.AltKeyA);
+        card.LoadKey(3, madB);
+        Assert.True(card.CreateMad(true, 2, 1, madB));
+        Assert.Equal(38, card.Mad!.Directory.Length);
+        for (byte sector = 1; sector < 16; sector++)
+            card.FailingSectors.Add(sector);
+        var trailler = new Trailler { KeyA = TransportKeys.KeyA, KeyB = TransportKeys.KeyB, ACT = 4 };
+        // Sectors 1 to 15 cannot be written, so the application gets sector 17, past sector 0x10.
+        Assert.Equal(17, card.AppendApplicationSector(0x4242, trailler, 1, MifareKey.KeyA, null!));
+        Assert.Equal(TransportKeys.TransportTrailler.Image, card.Blocks[39 * 4 + 3]);
+
+        card.Mad = card.ReadMAD();
+        Assert.Equal([17], card.FindSectorsById(0x4242));
+        Assert.Equal(15, card.FindSectorsById(1)!.Count);
+        Assert.Equal(39, card.FindSectorsById(0)!.Last());
+    }
+
+    [Fact]
     public void MadUpdateFailsWithoutTheMadKey()
     {
+        // Nothing is released when sector 0 does not open with the key given.
+        Assert.False(CardWithMad().ReleaseMad(2, MifareKey.KeyB));
         var card = CardWithMad();
         card.UpdateMadKeyNumber = 2;
         var trailler = new Trailler { KeyA = TransportKeys.KeyA, KeyB = TransportKeys.KeyB, ACT = 4 };

@@ -114,6 +114,22 @@ public class PcScCardReaderTests
     }
 
     [Fact]
+    public void FourKCardAddressesItsLargeSectors()
+    {
+        using var session = new CardSession(fourK: true);
+        var card = session.Mifare;
+        card.LoadKey(1, TransportKeys.AltKeyA);
+        byte[] data = [.. Enumerable.Range(1, 16).Select(i => (byte)i)];
+        // Sector 33 is blocks 144 to 159, its trailer the last of them.
+        Assert.True(card.Authenticate(33, 1, MifareKey.KeyA));
+        Assert.True(card.UpdateBlock(33, 14, data));
+        Assert.Equal(data, session.Card.Blocks[158]);
+        Assert.Equal(data, card.ReadBlock(33, 14));
+        Assert.True(card.UpdateTrailler(33, TransportKeys.TransportTrailler));
+        Assert.Equal(TransportKeys.TransportTrailler.Image, session.Card.Blocks[159]);
+    }
+
+    [Fact]
     public void KeyLoadedAgainUnderItsNumberIsUsed()
     {
         using var session = new CardSession();

@@ -13,15 +13,15 @@ public class MAD
     this.IsMultiApplication = ((int) sector00[57] & 64 /*0x40*/) == 64 /*0x40*/;
     this.Version = (byte) ((uint) sector00[57] & 3U);
     this.CPS = (byte) ((uint) sector00[17] & 63U /*0x3F*/);
-    // Version 2 covers 38 entries, so index 15 is never filled because it maps to directory sector
-    // 0x10 itself.
+    // Version 2 covers 38 entries, sectors 1 to 15 then 17 to 39, as sector 0x10 holds the rest of
+    // the directory: index 15 is sector 17, read from bytes 2 and 3 of sector 0x10.
     this.Directory = new ushort[(int) this.Version == 1 ? 15 : 38];
     for (int index = 0; index < 15; ++index)
       this.Directory[index] = (ushort) (((int) sector00[index * 2 + 19] << 8) + (int) sector00[index * 2 + 18]);
     if ((int) this.Version != 2 || sector10 == null)
       return;
-    for (int index = 16 /*0x10*/; index < 38; ++index)
-      this.Directory[index] = (ushort) (((int) sector10[index * 2 - 29] << 8) + (int) sector10[index * 2 - 30]);
+    for (int index = 15; index < 38; ++index)
+      this.Directory[index] = (ushort) (((int) sector10[index * 2 - 27] << 8) + (int) sector10[index * 2 - 28]);
   }
 
   /// <summary>
@@ -64,11 +64,11 @@ public class MAD
     this.IsMultiApplication = isMultiApplication;
     this.Version = version;
     this.CPS = cps;
-    // Version 2 allocates 39 entries here but 38 when parsed; Sector10 writes only up to 37.
+    // Version 2 has 38 entries, as when parsed: sectors 1 to 15 and 17 to 39.
     if ((int) version == 1)
       this.Directory = new ushort[15];
     else
-      this.Directory = new ushort[39];
+      this.Directory = new ushort[38];
   }
 
   public bool IsMultiApplication { get; private set; }
@@ -106,10 +106,10 @@ public class MAD
     get
     {
       byte[] crc = new byte[64 /*0x40*/];
-      for (int index = 16 /*0x10*/; index < 38; ++index)
+      for (int index = 15; index < 38; ++index)
       {
-        crc[index * 2 - 29] = (byte) (((int) this.Directory[index] & 65280 /*0xFF00*/) >> 8);
-        crc[index * 2 - 30] = (byte) ((int) this.Directory[index] & (int) byte.MaxValue);
+        crc[index * 2 - 27] = (byte) (((int) this.Directory[index] & 65280 /*0xFF00*/) >> 8);
+        crc[index * 2 - 28] = (byte) ((int) this.Directory[index] & (int) byte.MaxValue);
       }
       crc[0] = Crc8.GetCrc(crc, 1, 47);
       return crc;

@@ -24,7 +24,15 @@ public static class MifareMADCardExtension
         card.ReadBlock((byte) 0, (byte) 1)?.CopyTo((Array) sector00, 16 /*0x10*/);
         card.ReadBlock((byte) 0, (byte) 2)?.CopyTo((Array) sector00, 32 /*0x20*/);
         card.ReadBlock((byte) 0, (byte) 3)?.CopyTo((Array) sector00, 48 /*0x30*/);
-        madCard = MAD.AnalyseData(sector00, (byte[]) null);
+        // Version 2 keeps the entries of sectors 17 and above in sector 0x10.
+        byte[]? sector10 = null;
+        if (((int) sector00[57] & 3) == 2 && card.Authenticate((byte) 16, card.TransportKeyNumber.Value, MifareKey.KeyA))
+        {
+          sector10 = new byte[64 /*0x40*/];
+          for (byte block = 0; block < (byte) 4; ++block)
+            card.ReadBlock((byte) 16, block)?.CopyTo((Array) sector10, block * 16);
+        }
+        madCard = MAD.AnalyseData(sector00, sector10);
       }
       catch
       {
@@ -54,7 +62,7 @@ public static class MifareMADCardExtension
         num = num1;
         if (num1 != 0)
         {
-          for (byte block = 1; block < (byte) 16 /*0x10*/; ++block)
+          for (byte block = 1; block < (version == (byte) 2 ? (byte) 40 : (byte) 16 /*0x10*/); ++block)
           {
             if (card.Authenticate(block, card.AltTransportKeyNumber.Value, MifareKey.KeyA))
               card.UpdateTrailler(block, TransportKeys.TransportTrailler);
@@ -84,6 +92,14 @@ public static class MifareMADCardExtension
       // Blocks 1 and 2 are written before the trailer because the new trailer changes access to
       // the sector.
       num = card.UpdateBlock((byte) 0, (byte) 1, data1) && card.UpdateBlock((byte) 0, (byte) 2, data2) && card.UpdateTrailler((byte) 0, keys) ? 1 : 0;
+      // Version 2 writes the rest of the directory to sector 0x10 under the same keys, with the
+      // GPB 105 that AnalyseData checks there.
+      if (num != 0 && version == (byte) 2)
+      {
+        byte[] sector10 = data.Sector10;
+        keys.GPB = (byte) 105;
+        num = card.Authenticate((byte) 16, card.TransportKeyNumber.Value, MifareKey.KeyA) && card.UpdateBlock((byte) 16, (byte) 0, sector10.Take(16).ToArray()) && card.UpdateBlock((byte) 16, (byte) 1, sector10.Skip(16).Take(16).ToArray()) && card.UpdateBlock((byte) 16, (byte) 2, sector10.Skip(32).Take(16).ToArray()) && card.UpdateTrailler((byte) 16, keys) ? 1 : 0;
+      }
       if (num == 0)
         MifareMADCardExtension._log.Error("Échec mise à jour MAD");
     }
@@ -142,6 +158,12 @@ public static class MifareMADCardExtension
         byte[] data2 = new byte[16 /*0x10*/];
         Array.Copy((Array) card.Mad.Sector00, 32 /*0x20*/, (Array) data2, 0, 16 /*0x10*/);
         flag = card.UpdateBlock((byte) 0, (byte) 1, data1) && card.UpdateBlock((byte) 0, (byte) 2, data2);
+        // The entries of sectors 17 and above are kept in sector 0x10.
+        if (flag && sector > (byte) 16)
+        {
+          byte[] sector10 = card.Mad.Sector10;
+          flag = card.Authenticate((byte) 16, card.UpdateMadKeyNumber.Value, MifareKey.KeyB) && card.UpdateBlock((byte) 16, (byte) 0, sector10.Take(16).ToArray()) && card.UpdateBlock((byte) 16, (byte) 1, sector10.Skip(16).Take(16).ToArray()) && card.UpdateBlock((byte) 16, (byte) 2, sector10.Skip(32).Take(16).ToArray());
+        }
         if (!flag)
           MifareMADCardExtension._log.Error("Échec mise à jour MAD");
       }
@@ -335,7 +357,8 @@ public static class MifareMADCardExtension
       if (data)
       {
         byte[] numArray = new byte[16 /*0x10*/];
-        if (card.Authenticate((byte) 0, keyNumber, key) && card.UpdateBlock((byte) 0, (byte) 1, numArray) && card.UpdateBlock((byte) 0, (byte) 2, numArray))
+        data = card.Authenticate((byte) 0, keyNumber, key) && card.UpdateBlock((byte) 0, (byte) 1, numArray) && card.UpdateBlock((byte) 0, (byte) 2, numArray);
+        if (data)
         {
           data = card.UpdateTrailler((byte) 0, TransportKeys.TransportTraillerMADSector);
           if (!data)

@@ -240,7 +240,7 @@ public class MifareCard : GenericCard, ICardSerialNumber, IMifareMADCard, IMifar
                 authCommand.Data = [
                     1,                                  // Version
                     0,                                  // Reserved
-					(byte)(sector * 4),              // Block number
+					BlockNumber(sector, 0),          // Block number
 					key == MifareKey.KeyA ? (byte)0x60 : (byte)0x61, // Key type
                     0                                   // Key number
                 ];
@@ -273,7 +273,7 @@ public class MifareCard : GenericCard, ICardSerialNumber, IMifareMADCard, IMifar
         CommandApdu command = ReadBinaryCommand;
         command.P1 = 0x00;
         // Absolute block number: for example, sector 2, block 1 gives 9.
-        command.P2 = (byte)(sector * 4 + block);
+        command.P2 = BlockNumber(sector, block);
         // A MIFARE Classic block is 16 bytes long.
         command.Le = 16;
         Response response = SendCommandWithTrace(command);
@@ -292,7 +292,7 @@ public class MifareCard : GenericCard, ICardSerialNumber, IMifareMADCard, IMifar
     {
         CommandApdu command = UpdateBinaryCommand;
         command.P1 = 0x00;
-        command.P2 = (byte)(sector * 4 + block);
+        command.P2 = BlockNumber(sector, block);
         command.Data = data;
         Response response = SendCommandWithTrace(command);
         if (response?.SW1 == 0x90 && response.SW2 == 0x00)
@@ -310,9 +310,9 @@ public class MifareCard : GenericCard, ICardSerialNumber, IMifareMADCard, IMifar
     {
         CommandApdu command = UpdateBinaryCommand;
         command.P1 = 0x00;
-        // Block 3 is the sector trailer that holds the keys and access bits, so a wrong image can
-        // lock the sector.
-        command.P2 = (byte)(sector * 4 + 3);
+        // The last block (3, or 15 in the large sectors of a 4k card) is the sector trailer that
+        // holds the keys and access bits, so a wrong image can lock the sector.
+        command.P2 = BlockNumber(sector, (byte)(sector < 32 ? 3 : 15));
         command.Data = trailler.Image;
         Response response = SendCommandWithTrace(command);
         if (response?.SW1 == 0x90 && response.SW2 == 0x00)
@@ -325,6 +325,11 @@ public class MifareCard : GenericCard, ICardSerialNumber, IMifareMADCard, IMifar
             return false;
         }
     }
+
+    /// <summary>
+    /// Numéro absolu du bloc : les secteurs 32 à 39 d'une carte 4k ont 16 blocs, à partir du bloc 128
+    /// </summary>
+    private static byte BlockNumber(byte sector, byte block) => (byte)(sector < 32 ? sector * 4 + block : 128 + (sector - 32) * 16 + block);
 
     protected readonly Dictionary<int, byte[]?> _keySets = [];
     /// <summary>

@@ -81,6 +81,8 @@ public class PcScCardReader : ICardReader
       this._card?.Disconnect();
       this._context?.Dispose();
       this._context = (PCSC.ISCardContext) null;
+      // WaitStatusChange then polls nothing until the next Open.
+      this._readerState = (PCSC.SCardReaderState) null;
       this.IsOpen = false;
     }
     catch (Exception ex)
