@@ -190,7 +190,8 @@ public class EvolisSdkV3CardPrinter : CardManufacture
             // Otherwise the full image, flattened to 24 bpp on white, is sent as the colour layer.
             if (ribbonDefinition?.IsRectoNoir == true)
             {
-                if (rc && !printSession!.SetBlack(Evolis.CardFace.Recto, Bmp2ByteArray(ExtractBlackPixel(recto))))
+                using var layer = ExtractBlackPixel(recto);
+                if (rc && !printSession!.SetBlack(Evolis.CardFace.Recto, Bmp2ByteArray(layer)))
                 {
                     LastError = "Erreur de chargement du résine recto";
                     _log.Error(LastError);
@@ -199,7 +200,8 @@ public class EvolisSdkV3CardPrinter : CardManufacture
             }
             else
             {
-                if (!printSession!.SetImage(Evolis.CardFace.Recto, Bmp2ByteArray(ConvertTo24bpp(recto))))
+                using var layer = ConvertTo24bpp(recto);
+                if (!printSession!.SetImage(Evolis.CardFace.Recto, Bmp2ByteArray(layer)))
                 {
                     LastError = "Erreur de chargement de l'image recto";
                     _log.Error(LastError);
@@ -213,13 +215,14 @@ public class EvolisSdkV3CardPrinter : CardManufacture
             // varnish.
             if (ribbonDefinition?.IsRectoOverlay ?? false)
             {
-                var black = new Bitmap(Width, Height);
+                using var black = new Bitmap(Width, Height);
                 using (Graphics g = Graphics.FromImage(black))
                 {
                     using (var brushBlack = new SolidBrush(Color.Black))
                         g.FillRectangle(brushBlack, 0, 0, Width, Height);
                 }
-                if (rc && !printSession!.SetOverlay(Evolis.CardFace.Recto, Bmp2ByteArray(ExtractBlackPixel(black))))
+                using var layer = ExtractBlackPixel(black);
+                if (rc && !printSession!.SetOverlay(Evolis.CardFace.Recto, Bmp2ByteArray(layer)))
                 {
                     LastError = "Erreur de chargement de l'image recto";
                     _log.Error(LastError);
@@ -239,7 +242,8 @@ public class EvolisSdkV3CardPrinter : CardManufacture
         {
             if (ribbonDefinition?.IsVersoNoir == true)
             {
-                if (rc && !printSession!.SetBlack(Evolis.CardFace.Verso, Bmp2ByteArray(ExtractBlackPixel(verso))))
+                using var layer = ExtractBlackPixel(verso);
+                if (rc && !printSession!.SetBlack(Evolis.CardFace.Verso, Bmp2ByteArray(layer)))
                 {
                     LastError = "Erreur de chargement du résine verso";
                     _log.Error(LastError);
@@ -248,7 +252,8 @@ public class EvolisSdkV3CardPrinter : CardManufacture
             }
             else
             {
-                if (!printSession!.SetImage(Evolis.CardFace.Verso, Bmp2ByteArray(ConvertTo24bpp(verso))))
+                using var layer = ConvertTo24bpp(verso);
+                if (!printSession!.SetImage(Evolis.CardFace.Verso, Bmp2ByteArray(layer)))
                 {
                     LastError = "Erreur de chargement de l'image verso";
                     _log.Error(LastError);
@@ -260,13 +265,14 @@ public class EvolisSdkV3CardPrinter : CardManufacture
         {
             if (ribbonDefinition?.IsVersOverlay ?? false)
             {
-                var black = new Bitmap(Width, Height);
+                using var black = new Bitmap(Width, Height);
                 using (Graphics g = Graphics.FromImage(black))
                 {
                     using (var brushBlack = new SolidBrush(Color.Black))
                         g.FillRectangle(brushBlack, 0, 0, Width, Height);
                 }
-                if (rc && !printSession!.SetOverlay(Evolis.CardFace.Verso, Bmp2ByteArray(ExtractBlackPixel(black))))
+                using var layer = ExtractBlackPixel(black);
+                if (rc && !printSession!.SetOverlay(Evolis.CardFace.Verso, Bmp2ByteArray(layer)))
                 {
                     LastError = "Erreur de chargement de l'image verso";
                     _log.Error(LastError);
@@ -370,7 +376,7 @@ public class EvolisSdkV3CardPrinter : CardManufacture
 
     private static Bitmap ExtractBlackPixel(Bitmap source)
     {
-        Bitmap bmp24 = ConvertTo24bpp(source);
+        using Bitmap bmp24 = ConvertTo24bpp(source);
         Bitmap blackOnly = new Bitmap(bmp24.Width, bmp24.Height, PixelFormat.Format24bppRgb);
 
         for (int y = 0; y < bmp24.Height; y++)
@@ -457,14 +463,21 @@ public class EvolisSdkV3CardPrinter : CardManufacture
         {
             if (UpdateLastError())
             {
-                // The first timeout is 5 s and the second is 30 s. Any exception is swallowed, so
-                // LastError is the only feedback.
+                // The first timeout is 5 s and the second is 30 s. Nothing is thrown to the caller,
+                // so LastError is the only feedback.
                 if (connection!.SendCommand("Stt", 5000, 30000) == "OK")
                     UpdateLastError();
+                else
+                {
+                    LastError = "Erreur lors de la carte test.";
+                    _log.Error(LastError);
+                }
             }
         }
-        catch
+        catch (Exception ex)
         {
+            _log.Error(ex, "Exception lors de la carte test : {0}", ex.Message);
+            LastError = "Erreur lors de la carte test.";
         }
     }
 
