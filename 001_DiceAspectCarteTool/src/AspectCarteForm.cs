@@ -25,7 +25,7 @@ namespace Dice.AspectCarte.Tool
         private FileInfo? _fileInfo;
         /// <summary>
         /// True when the model holds changes not yet written. CanClose asks about them before
-        /// closing or opening.
+        /// closing, opening or starting a new document.
         /// </summary>
         private bool _durty;
         /// <summary>
@@ -33,6 +33,10 @@ namespace Dice.AspectCarte.Tool
         /// while it is set.
         /// </summary>
         private bool _lock;
+        /// <summary>
+        /// The window's Graphics, made once: every preview is drawn at its resolution.
+        /// </summary>
+        private readonly Graphics _graphics;
 
         public AspectCarteForm()
         {
@@ -40,7 +44,7 @@ namespace Dice.AspectCarte.Tool
 
             // Reading Handle creates the window, so the screen resolution is known before the form
             // is shown.
-            Graphics graphics = Graphics.FromHwnd(Handle);
+            Graphics graphics = _graphics = Graphics.FromHwnd(Handle);
 
             // Millimetres to pixels: mm × dpi / 25.4, truncated. The 85.6 × 53.98 mm preview
             // matches the ID-1 card format. Example at 96 dpi: 85.6 gives 323 px and 53.98 gives
@@ -121,7 +125,8 @@ namespace Dice.AspectCarte.Tool
 
         private void newToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            NewDocument();
+            if (CanClose())
+                NewDocument();
         }
 
         private void openToolStripMenuItem_Click(object sender, EventArgs e)
@@ -369,7 +374,7 @@ namespace Dice.AspectCarte.Tool
                 {
                     if (e.Node.Tag is ImageCarte carte)
                     {
-                        pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                        pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                         faceTableLayoutPanel.Visible = true;
                         // Face buttons depend on the face name. Verso can only be removed, and can
                         // only be added from the recto while no verso exists.
@@ -396,7 +401,7 @@ namespace Dice.AspectCarte.Tool
                 {
                     if (e.Node?.Parent.Tag is ImageCarte carte)
                     {
-                        pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                        pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
 
                         faceTableLayoutPanel.Visible = false;
                         elementTableLayoutPanel.Visible = true;
@@ -867,7 +872,7 @@ namespace Dice.AspectCarte.Tool
                     carte.HalfPanel = halfPanelCheckBox.Checked;
                     halfPanelOffsetLabel.Visible = halfPanelCheckBox.Checked;
                     halfPanelOffsetNumericUpDown.Visible = halfPanelCheckBox.Checked;
-                    pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                    pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                     _durty = true;
                 }
             }
@@ -880,7 +885,7 @@ namespace Dice.AspectCarte.Tool
                 if (treeView.SelectedNode.Tag is ImageCarte carte)
                 {
                     carte.HalfPanelOffset = ((Single)halfPanelOffsetNumericUpDown.Value);
-                    pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                    pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                     _durty = true;
                 }
             }
@@ -935,7 +940,7 @@ namespace Dice.AspectCarte.Tool
                         upBbutton.Visible = carte.ElementsCarte.IndexOf(elementCarte) != 0;
                         downButton.Visible = carte.ElementsCarte.IndexOf(elementCarte) < (carte.ElementsCarte.Count - 1);
 
-                        pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                        pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
 
                         _durty = true;
                     }
@@ -971,7 +976,7 @@ namespace Dice.AspectCarte.Tool
                         upBbutton.Visible = carte.ElementsCarte.IndexOf(elementCarte) != 0;
                         downButton.Visible = carte.ElementsCarte.IndexOf(elementCarte) < (carte.ElementsCarte.Count - 1);
 
-                        pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                        pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
 
                         _durty = true;
                     }
@@ -991,7 +996,7 @@ namespace Dice.AspectCarte.Tool
                 {
                     if (treeView.SelectedNode.Parent.Tag is ImageCarte carte)
                     {
-                        if (treeView.SelectedNode.Tag is ElementCarte elementCarte)
+                        if (treeView.SelectedNode.Tag is ElementCarte elementCarte && elementCarte.Name != nameTextBox.Text)
                         {
                             elementCarte.Name = nameTextBox.Text;
                             String type = elementCarte switch
@@ -1005,7 +1010,7 @@ namespace Dice.AspectCarte.Tool
                             };
                             // Node text is rebuilt with the same type suffix as in RefreshAspect.
                             treeView.SelectedNode.Text = $"{elementCarte.Name} ({type})";
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                     }
@@ -1024,7 +1029,7 @@ namespace Dice.AspectCarte.Tool
                         if (treeView.SelectedNode.Tag is ElementCarte elementCarte)
                         {
                             elementCarte.Visible = visibleCheckBox.Checked;
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                     }
@@ -1043,7 +1048,7 @@ namespace Dice.AspectCarte.Tool
                         if (treeView.SelectedNode.Tag is ImageElementCarte imageElementCarte)
                         {
                             imageElementCarte.TailleOrigine = tailleOriginaleCheckBox.Checked;
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                     }
@@ -1062,7 +1067,7 @@ namespace Dice.AspectCarte.Tool
                         if (treeView.SelectedNode.Tag is ElementCarte elementCarte)
                         {
                             elementCarte.Left = (Single)leftNumericUpDown.Value;
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
 
                             // While unrotated, the element's right edge is kept inside the card:
                             // width ≤ 86 - left. Example: left 80 gives a width maximum of 6. A
@@ -1097,7 +1102,7 @@ namespace Dice.AspectCarte.Tool
                         if (treeView.SelectedNode.Tag is ElementCarte elementCarte)
                         {
                             elementCarte.Top = (Single)topNumericUpDown.Value;
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
 
                             // Same rule vertically: height ≤ 54 - top. Example: top 50 leaves a
                             // height of at most 4.
@@ -1127,7 +1132,7 @@ namespace Dice.AspectCarte.Tool
                         if (treeView.SelectedNode.Tag is ElementCarte elementCarte)
                         {
                             elementCarte.Width = (Single)widthNumericUpDown.Value;
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
 
                             // Mirror of the left rule: left ≤ 86 - width. Example: width 30 allows
                             // left up to 56.
@@ -1158,7 +1163,7 @@ namespace Dice.AspectCarte.Tool
                         if (treeView.SelectedNode.Tag is ElementCarte elementCarte)
                         {
                             elementCarte.Height = (Single)heightNumericUpDown.Value;
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
 
                             // Mirror of the top rule: top ≤ 54 - height.
                             if (rotationNumericUpDown.Value == 0)
@@ -1187,7 +1192,7 @@ namespace Dice.AspectCarte.Tool
                         if (treeView.SelectedNode.Tag is ElementCarte elementCarte)
                         {
                             elementCarte.Rotation = (Single)rotationNumericUpDown.Value;
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
 
                             // Returning to 0 recomputes all four limits. Width and height are
                             // bounded from left and top first. Left and top are then bounded from
@@ -1229,6 +1234,7 @@ namespace Dice.AspectCarte.Tool
                             {
                                 try
                                 {
+                                    Image? ancienneImage = imageElementCarte.Image;
                                     imageElementCarte.Image = Image.FromFile(openImageFileDialog.FileName);
                                     // Physical size in mm = pixels × 25.4 / dpi, rounded to 0.1 mm
                                     // away from zero and clamped to the spinner range. Example:
@@ -1249,10 +1255,12 @@ namespace Dice.AspectCarte.Tool
                                                 break;
 
                                             case DialogResult.Cancel:
+                                                // Nothing is loaded: the element keeps its image.
+                                                imageElementCarte.Image = ancienneImage;
                                                 return;
                                         }
                                     }
-                                    pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                                    pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                                     _durty = true;
                                 }
                                 catch (Exception ex)
@@ -1277,7 +1285,7 @@ namespace Dice.AspectCarte.Tool
                         if ((treeView.SelectedNode.Level == 1) && (treeView.SelectedNode.Tag is QRcodeElementCarte qrcodeElementCarte))
                         {
                             qrcodeElementCarte.NbPixels = (Int32)nbPixelsQRcodeUpDown.Value;
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                     }
@@ -1298,7 +1306,7 @@ namespace Dice.AspectCarte.Tool
                             // Inverse of the mapping used when filling the panel: enum value =
                             // index + 1. With no selection the index is -1, giving 0.
                             barcodeElementCarte.Symbology = (BarcodeSymbology)(symbologyComboBox.SelectedIndex + 1);
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                     }
@@ -1318,22 +1326,22 @@ namespace Dice.AspectCarte.Tool
                 {
                     if (treeView.SelectedNode.Parent.Tag is ImageCarte carte)
                     {
-                        if (treeView.SelectedNode.Tag is LabelElementCarte labelElementCarte)
+                        if (treeView.SelectedNode.Tag is LabelElementCarte labelElementCarte && labelElementCarte.Content != contentTextBox.Text)
                         {
                             labelElementCarte.Content = contentTextBox.Text;
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
-                        else if (treeView.SelectedNode.Tag is BarcodeElementCarte barcodeElementCarte)
+                        else if (treeView.SelectedNode.Tag is BarcodeElementCarte barcodeElementCarte && barcodeElementCarte.Content != contentTextBox.Text)
                         {
                             barcodeElementCarte.Content = contentTextBox.Text;
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
-                        else if (treeView.SelectedNode.Tag is QRcodeElementCarte qrcodeElementCarte)
+                        else if (treeView.SelectedNode.Tag is QRcodeElementCarte qrcodeElementCarte && qrcodeElementCarte.Content != contentTextBox.Text)
                         {
                             qrcodeElementCarte.Content = contentTextBox.Text;
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                     }
@@ -1355,19 +1363,19 @@ namespace Dice.AspectCarte.Tool
                             // string. A trailing newline adds an empty last entry, e.g. "a\r\n"
                             // gives "a,".
                             labelElementCarte.ContentArgKeys = String.Join(",", contentArgKeysTextBox.Lines);
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                         else if (treeView.SelectedNode.Tag is BarcodeElementCarte barcodeElementCarte)
                         {
                             barcodeElementCarte.ContentArgKeys = String.Join(",", contentArgKeysTextBox.Lines);
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                         else if (treeView.SelectedNode.Tag is QRcodeElementCarte qrcodeElementCarte)
                         {
                             qrcodeElementCarte.ContentArgKeys = String.Join(",", contentArgKeysTextBox.Lines);
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                     }
@@ -1389,7 +1397,7 @@ namespace Dice.AspectCarte.Tool
                         if (treeView.SelectedNode.Tag is ImageElementCarte imageElementCarte)
                         {
                             imageElementCarte.ContentArgKey = contentArgKeyTextBox.Text;
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                     }
@@ -1410,19 +1418,19 @@ namespace Dice.AspectCarte.Tool
                             // Joined with commas like the keys. Keep one sample per key line if
                             // the two are meant to pair up.
                             labelElementCarte.ContentArgSamples = String.Join(",", contentArgSamplesTextBox.Lines);
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                         else if (treeView.SelectedNode.Tag is BarcodeElementCarte barcodeElementCarte)
                         {
                             barcodeElementCarte.ContentArgSamples = String.Join(",", contentArgSamplesTextBox.Lines);
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                         else if (treeView.SelectedNode.Tag is QRcodeElementCarte qrcodeElementCarte)
                         {
                             qrcodeElementCarte.ContentArgSamples = String.Join(",", contentArgSamplesTextBox.Lines);
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                     }
@@ -1451,7 +1459,7 @@ namespace Dice.AspectCarte.Tool
                                 colorPanel.BackColor = colorDialog.Color;
                                 fontValueLabel.ForeColor = colorDialog.Color;
                                 labelElementCarte.Color = colorDialog.Color;
-                                pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                                pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                                 _durty = true;
                             }
                         }
@@ -1463,7 +1471,7 @@ namespace Dice.AspectCarte.Tool
                                 colorPanel.BackColor = colorDialog.Color;
                                 fontValueLabel.ForeColor = colorDialog.Color;
                                 rectangleElementCarte.Color = colorDialog.Color;
-                                pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                                pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                                 _durty = true;
                             }
                         }
@@ -1487,7 +1495,7 @@ namespace Dice.AspectCarte.Tool
                             labelElementCarte.IsBackGroundColor = backgroundColorCheckBox.Checked;
                             backgroundColorLabel.Visible = backgroundColorCheckBox.Checked;
                             backgroundColorFlowLayoutPanel.Visible = backgroundColorCheckBox.Checked;
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                     }
@@ -1510,7 +1518,7 @@ namespace Dice.AspectCarte.Tool
                             {
                                 backgroundColorPanel.BackColor = colorDialog.Color;
                                 labelElementCarte.BackGroundColor = colorDialog.Color;
-                                pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                                pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                                 _durty = true;
                             }
                         }
@@ -1534,7 +1542,7 @@ namespace Dice.AspectCarte.Tool
                             {
                                 fontValueLabel.Font = fontDialog.Font;
                                 labelElementCarte.Font = fontDialog.Font;
-                                pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                                pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                                 _durty = true;
                             }
                         }
@@ -1556,7 +1564,7 @@ namespace Dice.AspectCarte.Tool
                             // Index cast straight to the enum; see the item order rule where the
                             // panel is filled.
                             labelElementCarte.HorizontalAlignment = (HorizontalContentAlignment)horizontalAlignmentComboBox.SelectedIndex;
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                     }
@@ -1575,7 +1583,7 @@ namespace Dice.AspectCarte.Tool
                         if (treeView.SelectedNode.Tag is LabelElementCarte labelElementCarte)
                         {
                             labelElementCarte.VerticalAlignment = (VerticalContentAlignment)verticalAlignmentComboBox.SelectedIndex;
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                     }
@@ -1594,7 +1602,7 @@ namespace Dice.AspectCarte.Tool
                         if (treeView.SelectedNode.Tag is LabelElementCarte labelElementCarte)
                         {
                             labelElementCarte.Adaptation = adaptationCheckBox.Checked;
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                     }
@@ -1610,7 +1618,7 @@ namespace Dice.AspectCarte.Tool
         {
             if (_aspectCarte != null)
             {
-                PrintForm printForm = new PrintForm(_aspectCarte);
+                using PrintForm printForm = new PrintForm(_aspectCarte);
 
                 printForm.ShowDialog();
             }
@@ -1635,7 +1643,7 @@ namespace Dice.AspectCarte.Tool
                     // The print option is copied as well, since otherwise it is written only when
                     // its own checkbox changes.
                     carte.ImprimeFondCarte = imprimeFondCarteCheckBox.Checked;
-                    pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                    pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                     _durty = true;
                 }
             }
@@ -1648,7 +1656,7 @@ namespace Dice.AspectCarte.Tool
                 if (treeView.SelectedNode.Tag is ImageCarte carte)
                 {
                     carte.ImprimeFondCarte = imprimeFondCarteCheckBox.Checked;
-                    pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                    pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                     _durty = true;
                 }
             }
@@ -1667,7 +1675,7 @@ namespace Dice.AspectCarte.Tool
                             // The face changes only if the file loads as an image. On failure the
                             // message is shown and the previous background stays.
                             carte.ImageFondCarte = Image.FromFile(openImageFileDialog.FileName);
-                            pictureBox.Image = carte.Bitmap(Graphics.FromHwnd(Handle), carte.SampleValues);
+                            pictureBox.Image = carte.Bitmap(_graphics, carte.SampleValues);
                             _durty = true;
                         }
                         catch (Exception ex)
@@ -1738,7 +1746,8 @@ namespace Dice.AspectCarte.Tool
                 {
                     try
                     {
-                        _aspectCarte.Recto?.Bitmap(300, 300, _aspectCarte.Recto.SampleValues).Save(saveSampleRectoDialog.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
+                        using Bitmap? bitmap = _aspectCarte.Recto?.Bitmap(300, 300, _aspectCarte.Recto.SampleValues);
+                        bitmap?.Save(saveSampleRectoDialog.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
                     }
                     catch (Exception ex)
                     {
@@ -1750,7 +1759,8 @@ namespace Dice.AspectCarte.Tool
                 {
                     try
                     {
-                        _aspectCarte.Verso?.Bitmap(300, 300, _aspectCarte.Verso.SampleValues).Save(saveSampleVersoDialog.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
+                        using Bitmap? bitmap = _aspectCarte.Verso?.Bitmap(300, 300, _aspectCarte.Verso.SampleValues);
+                        bitmap?.Save(saveSampleVersoDialog.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
                     }
                     catch (Exception ex)
                     {

@@ -61,9 +61,11 @@ namespace Dice.AspectCarte.Tool
                 var data = MiniExcel.Query(this.textBoxDataSource.Text).ToList();
 
                 // The first sheet row holds the column names, keyed by column position. Example:
-                // "Nom","Valeur" gives {0:"Nom", 1:"Valeur"}.
-                var headers = ((IDictionary<string, object>)data.First())
+                // "Nom","Valeur" gives {0:"Nom", 1:"Valeur"}. A column with no name is left out,
+                // and an empty sheet has no columns.
+                var headers = ((IDictionary<string, object>?)data.FirstOrDefault() ?? new Dictionary<string, object>())
                     .Select((kv, index) => new { index, name=kv.Value?.ToString() })
+                    .Where(h => h.name != null)
                     .ToDictionary(k => k.index, v => v.name);
 
                 // Data rows start after the header row.
@@ -112,7 +114,8 @@ namespace Dice.AspectCarte.Tool
                         this.labelQteRestante.Text = $"Reste à imprimer : {printRestant--}";
                         // Cancelling a card ends the copies of this row. The check below then
                         // stops every later row too.
-                        print = new CardManufactureDialog(this.aspectCarte, row).ShowDialog() == DialogResult.OK;
+                        using (var dialog = new CardManufactureDialog(this.aspectCarte, row))
+                            print = dialog.ShowDialog() == DialogResult.OK;
 
                         if (print == false)
                         {
@@ -140,7 +143,8 @@ namespace Dice.AspectCarte.Tool
                 {
                     this.labelQteRestante.Text = $"Reste à imprimer : {printRestant--}";
 
-                    if (new CardManufactureDialog(this.aspectCarte).ShowDialog() != DialogResult.OK)
+                    using var dialog = new CardManufactureDialog(this.aspectCarte);
+                    if (dialog.ShowDialog() != DialogResult.OK)
                     {
                         break;
                     }

@@ -64,6 +64,13 @@ public class PrintingTests : IDisposable
         // The background is not printed unless asked.
         Assert.Equal(Color.White.ToArgb(), recto.GetPixel(300, 300).ToArgb());
 
+        // A value under a header cell left empty is not taken; the row still makes its card.
+        var header = Path.Combine(_folder, "entete.xlsx");
+        MiniExcel.SaveAs(header, new[] { new Dictionary<string, object?> { ["A"] = "nom", ["B"] = null }, new Dictionary<string, object?> { ["A"] = "DURAND", ["B"] = "x" } }, printHeader: false);
+        Ui.Get<TextBox>(printForm, "textBoxDataSource").Text = header;
+        Ui.Call(printForm, "okButton_Click");
+        Assert.Equal(3, _printer.Printed);
+
         // Without data, the quantity alone; stopped at the first card that is not made.
         Ui.Get<TextBox>(printForm, "textBoxDataSource").Text = "";
         Ui.Get<NumericUpDown>(printForm, "numericUpDownPrintQte").Value = 3;
@@ -71,7 +78,7 @@ public class PrintingTests : IDisposable
         string? message = null;
         Ui.Answering(() => Ui.Call(printForm, "okButton_Click"), Reason(m => message = m));
         Assert.Equal("Type de ruban non supporté : Ymcko", message);
-        Assert.Equal(2, _printer.Printed);
+        Assert.Equal(3, _printer.Printed);
     }
 
     [Fact]

@@ -82,7 +82,10 @@ public class ProgramTests : EditorTest
         Tree.SelectedNode = Tree.Nodes[0];
         Ui.Call(_form, "newLabelButton_Click");
         Assert.Single(Aspect.Recto!.ElementsCarte);
-        Ui.Call(_form, "newToolStripMenuItem_Click");
+        // New asks about the unsaved change first: Annuler keeps it, Non discards it.
+        Ui.Answering(() => Ui.Call(_form, "newToolStripMenuItem_Click"), Ui.Result(DialogResult.Cancel));
+        Assert.Single(Aspect.Recto!.ElementsCarte);
+        Ui.Answering(() => Ui.Call(_form, "newToolStripMenuItem_Click"), Ui.Result(DialogResult.No));
         Assert.Empty(Aspect.Recto!.ElementsCarte);
         Tree.SelectedNode = Tree.Nodes[0];
         Ui.Call(_form, "newLabelButton_Click");
