@@ -96,9 +96,8 @@ public static class MifareMADCardExtension
       // GPB 105 that AnalyseData checks there.
       if (num != 0 && version == (byte) 2)
       {
-        byte[] sector10 = data.Sector10;
         keys.GPB = (byte) 105;
-        num = card.Authenticate((byte) 16, card.TransportKeyNumber.Value, MifareKey.KeyA) && card.UpdateBlock((byte) 16, (byte) 0, sector10.Take(16).ToArray()) && card.UpdateBlock((byte) 16, (byte) 1, sector10.Skip(16).Take(16).ToArray()) && card.UpdateBlock((byte) 16, (byte) 2, sector10.Skip(32).Take(16).ToArray()) && card.UpdateTrailler((byte) 16, keys) ? 1 : 0;
+        num = card.Authenticate((byte) 16, card.TransportKeyNumber.Value, MifareKey.KeyA) && card.UpdateSector10(data) && card.UpdateTrailler((byte) 16, keys) ? 1 : 0;
       }
       if (num == 0)
         MifareMADCardExtension._log.Error("Échec mise à jour MAD");
@@ -142,6 +141,16 @@ public static class MifareMADCardExtension
   }
 
   /// <summary>
+  /// Writes blocks 0 to 2 of sector 0x10, the version 2 part of the directory; the sector must be
+  /// authenticated.
+  /// </summary>
+  private static bool UpdateSector10(this IMifareMADCard card, MAD mad)
+  {
+    byte[] sector10 = mad.Sector10;
+    return card.UpdateBlock((byte) 16, (byte) 0, sector10.Take(16).ToArray()) && card.UpdateBlock((byte) 16, (byte) 1, sector10.Skip(16).Take(16).ToArray()) && card.UpdateBlock((byte) 16, (byte) 2, sector10.Skip(32).Take(16).ToArray());
+  }
+
+  /// <summary>
   /// The in-memory directory is updated before writing, so it stays changed even when
   /// authentication or the write fails.
   /// </summary>
@@ -160,10 +169,7 @@ public static class MifareMADCardExtension
         flag = card.UpdateBlock((byte) 0, (byte) 1, data1) && card.UpdateBlock((byte) 0, (byte) 2, data2);
         // The entries of sectors 17 and above are kept in sector 0x10.
         if (flag && sector > (byte) 16)
-        {
-          byte[] sector10 = card.Mad.Sector10;
-          flag = card.Authenticate((byte) 16, card.UpdateMadKeyNumber.Value, MifareKey.KeyB) && card.UpdateBlock((byte) 16, (byte) 0, sector10.Take(16).ToArray()) && card.UpdateBlock((byte) 16, (byte) 1, sector10.Skip(16).Take(16).ToArray()) && card.UpdateBlock((byte) 16, (byte) 2, sector10.Skip(32).Take(16).ToArray());
-        }
+          flag = card.Authenticate((byte) 16, card.UpdateMadKeyNumber.Value, MifareKey.KeyB) && card.UpdateSector10(card.Mad);
         if (!flag)
           MifareMADCardExtension._log.Error("Échec mise à jour MAD");
       }
